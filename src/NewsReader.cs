@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; all behaviour comes from SingletonMonoBehaviour.
+/// </summary>
+public class NewsReader : SingletonMonoBehaviour<NewsReader>
+{
+    
+}
