@@ -11,7 +11,7 @@ public class CommonSceneCanvasManager : SingletonMonoBehaviour<CommonSceneCanvas
     public static Image fadeImage;
     private GameObject area;
     private LoadingTextController loadingText;
-    private SimpleDebugLogController debugLogCtrl;
+    private DebugLogPanelController debugLogCtrl;
 
     ///
     /// Common function
@@ -72,7 +72,7 @@ public class CommonSceneCanvasManager : SingletonMonoBehaviour<CommonSceneCanvas
 
         // simple debuglog
         GameObject simpleDebugLog = this.area.transform.FindChild("SimpleDebugLog Panel").gameObject;
-        this.debugLogCtrl = simpleDebugLog.GetComponent<SimpleDebugLogController>();
+        this.debugLogCtrl = simpleDebugLog.GetComponent<DebugLogPanelController>();
     }
 
 

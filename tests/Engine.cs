@@ -1,0 +1,38 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test from a reset engine with its own save folder, and runs frames.</summary>
+static class Engine
+{
+    public static void Reset()
+    {
+        Player.Reset();
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
+    }
+
+    public static void Frames(int count, float deltaTime = 0.1f)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Player.Frame(deltaTime);
+        }
+    }
+
+    /// <summary>A scene object as a scene holds it: made under an inactive parent, woken when the test activates it.</summary>
+    public static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    public static GameObject InactiveRoot(string name)
+    {
+        GameObject root = new GameObject(name);
+        root.SetActive(false);
+        return root;
+    }
+}
