@@ -112,10 +112,10 @@ public class NumberCounter : StatableMonoBehaviour {
 
     void HideOrShowZero(int digitIndex)
     {
-        // Index 0 is skipped, so for a value of 0 the ones image keeps whatever sprite and color
-        // it had before.
+        // The ones digit of 0 is always drawn as 0.
         if(digitIndex==0)
         {
+            SetDigit(digitIndex, 0);
             return;
         }
         var image = digits[digitIndex];

@@ -98,6 +98,8 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 
     public static void DeleteAll()
     {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Save();
 	}
 
     private static void EncryptAndSaveInt(string key, int value)

@@ -21,8 +21,7 @@ public class StatableMonoBehaviour : MonoBehaviour {
         }
         set
         {
-			// This records the old state rather than the old mode, so LastMode is never written.
-			LastState = state;
+			LastMode = mode;
             mode = value;
             // This goes through the State setter, which also sets LastState again and clears
             // StateTime.

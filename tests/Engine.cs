@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -34,5 +35,22 @@ static class Engine
         GameObject root = new GameObject(name);
         root.SetActive(false);
         return root;
+    }
+
+    /// <summary>What the scripts log (Debug writes to the console) while the action runs.</summary>
+    public static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 }

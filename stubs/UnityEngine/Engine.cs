@@ -157,7 +157,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            activityIndicatorStyle = AndroidActivityIndicatorStyle.Large;
+            activityIndicatorStyle = AndroidActivityIndicatorStyle.DontShow;
             activityIndicatorShown = false;
         }
     }
