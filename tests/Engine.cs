@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +36,22 @@ static class Engine
         GameObject root = new GameObject(name);
         root.SetActive(false);
         return root;
+    }
+
+    /// <summary>CommonScene's objects, as that scene holds them: the canvas, then its manager.</summary>
+    public static CommonSceneCanvasManager BuildCommonScene()
+    {
+        GameObject canvas = InactiveRoot("CommonSceneCanvas");
+        CommonSceneCanvasManager manager = canvas.AddComponent<CommonSceneCanvasManager>();
+        GameObject area = Child(canvas, "CanvasArea");
+        Child(area, "FadeScene Image").AddComponent<Image>();
+        GameObject loading = Child(area, "Loading Text");
+        loading.AddComponent<Text>();
+        loading.AddComponent<LoadingTextController>();
+        Child(area, "SimpleDebugLog Panel").AddComponent<DebugLogPanelController>();
+        canvas.SetActive(true);
+        new GameObject("CommonSceneManager").AddComponent<CommonSceneManager>();
+        return manager;
     }
 
     /// <summary>What the scripts log (Debug writes to the console) while the action runs.</summary>
