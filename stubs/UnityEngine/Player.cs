@@ -315,7 +315,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+            if (value != null && value.GetType().IsClass && !(value is string) && value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = Activator.CreateInstance(value.GetType(), true);
                 foreach (FieldInfo field in SerializedFields(value.GetType()))
