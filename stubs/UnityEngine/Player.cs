@@ -334,7 +334,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!field.IsInitOnly && (field.Attributes & FieldAttributes.NotSerialized) == 0
+                    if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false)
                         && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                     {
                         yield return field;
