@@ -14,7 +14,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+        internal static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 
         static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -127,7 +127,6 @@ namespace UnityEngine
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
-        static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
         static Store store;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
@@ -139,7 +138,7 @@ namespace UnityEngine
             {
                 if (store == null)
                 {
-                    store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath), json) : new Store();
+                    store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath), Resources.json) : new Store();
                 }
                 return store;
             }
@@ -165,7 +164,7 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, json));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, Resources.json));
         }
 
         internal static void Reset() { store = null; }
