@@ -213,6 +213,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput>  {
                 touchCount = 1;
                 phase = GameTouchPhase.Ended;
                 touchedPosition = Input.mousePosition;
+                endPosition = Input.mousePosition;
 
             } else {
                 // The frame after Ended falls through to None.
@@ -253,6 +254,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput>  {
                         break;
                     case TouchPhase.Ended:
                         phase = GameTouchPhase.Ended;
+                        endPosition = touch.position;
                         break;
                     case TouchPhase.Canceled:
                         phase = GameTouchPhase.Canceled;

@@ -162,7 +162,10 @@ public class AdvertiseTests
     public void OtherSdkCallsReachTheSdkOnlyOnAndroid()
     {
         Application.platform = RuntimePlatform.Android;
+        Screen.dpi = 320f;
         Controller().TryInitAdfurikun();
+        Player.Frame(0.1f);
+        int started = Calls().Count;
         AdfurikunUtility sdk = AdfurikunUtility.instance;
         AdAnswers requester = new GameObject("Requester").AddComponent<AdAnswers>();
 
@@ -179,8 +182,8 @@ public class AdvertiseTests
         Assert.False(AdfurikunUtility.isReceivedRef());
         Assert.Equal(new[]
         {
-            "AdfurikunController.addCustomSizeAd(currentActivity, id, 1, 2, 320.5, 50.5, 0, True)",
-            "AdfurikunController.addCustomSizeAd(currentActivity, id, 1, 2, 73.5, 75.5, 0, False)",
+            "AdfurikunController.addCustomSizeAd(currentActivity, id, 1, 2, 640.5, 100.5, 0, True)",
+            "AdfurikunController.addCustomSizeAd(currentActivity, id, 1, 2, 146.5, 150.5, 0, False)",
             "AdfurikunController.showCustomSizeAd(currentActivity, 1)",
             "AdfurikunController.hideCustomSizeAd(currentActivity, 1)",
             "AdfurikunController.cancelIntersAd(currentActivity)",
@@ -188,9 +191,8 @@ public class AdvertiseTests
             "AdfurikunController.showWallAd(currentActivity)",
             "AdfurikunController.doConversionReport(currentActivity, 1, 1)",
             "AdfurikunController.isReceivedRef(currentActivity)",
-        }, Calls());
+        }, Calls().Skip(started));
         Assert.Equal(new[] { "WallClose", "WallNotDisplayed" }, requester.received);
-        Player.Frame(0.1f);
         Player.Pause(true);
         Assert.Equal("AdfurikunController.onPause(currentActivity, True)", Calls().Last());
 

@@ -42,6 +42,13 @@ public class InputTests
         Mouse(100f, 400f, false);
         Assert.Equal(Phase.None, GameInput.Phase);
         Assert.Equal(0, GameInput.TouchCount);
+
+        Mouse(200f, 300f, true);
+        Mouse(230f, 340f, true);
+        Mouse(230f, 340f, false);
+        Assert.Equal(new Vector2(230f, 340f), GameInput.EndPosition);
+        Screen.width = 320;
+        Assert.Equal(new Vector2(460f, 680f), GameInput.EndPositionFixed);
     }
 
     [Fact]
@@ -69,8 +76,9 @@ public class InputTests
         Finger(1300f, TouchPhase.Canceled);
         Assert.Equal(Phase.Canceled, GameInput.Phase);
         Assert.Equal(0f, GameInput.TouchDistance());
-        Finger(1300f, TouchPhase.Ended);
+        Finger(990f, TouchPhase.Ended);
         Assert.Equal(Phase.Ended, GameInput.Phase);
+        Assert.Equal(990f, GameInput.EndPosition.x);
         Player.SetTouches();
         Player.Frame(0.1f);
         Assert.Equal(Phase.None, GameInput.Phase);

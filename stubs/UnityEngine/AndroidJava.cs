@@ -1,7 +1,8 @@
 // Stand-in for Unity's Java bridge. Off Android every constructor throws, as with no Java VM. On
 // Android it stands in for the device and the ad SDKs: each call is recorded in order (read-only,
 // for tests); a result of type AndroidJavaObject is a new object named after the member, any other
-// result is the type's default.
+// result is the type's default, except the density of an android.util.DisplayMetrics, which is the
+// device's as Android defines it: Screen.dpi / 160, or 1 where Screen.dpi is unknown (0).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,6 +46,10 @@ namespace UnityEngine
         {
             string arguments = args == null ? "" : "(" + string.Join(", ", args.Select(a => Convert.ToString(a, CultureInfo.InvariantCulture))) + ")";
             calls.Add(javaName + "." + member + arguments);
+            if (javaName == "android.util.DisplayMetrics" && member == "density")
+            {
+                return (T)(object)(Screen.dpi > 0f ? Screen.dpi / 160f : 1f);
+            }
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(member, false) : default(T);
         }
 
