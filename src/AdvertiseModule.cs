@@ -30,6 +30,11 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
 
     public void StartModule()
     {
+#if UNITY_IOS
+        if (objcPtr == System.IntPtr.Zero) {
+            objcPtr = AdvertiseModule_Create();
+        }
+#endif
         try
         {
             if (module == null)

@@ -119,7 +119,7 @@ public class DebugParamManager : StatableMonoBehaviour
     {
         isVisible = false;
         Vector3 pos = startPosition;
-        pos.x = 2000;
+        pos.x += 2000;
         transform.localPosition = pos;
     }
 

@@ -249,12 +249,11 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
             PlayerPrefs.SetFloat(uniquePrefixKey + KeyRBAngularDrag, contentDict[uniquePrefixKey + KeyRBAngularDrag].Value);
         }
 
-        // Bounciness is not written to PlayerPrefs here, so LoadRBandPM finds no saved value for
-        // it and keeps the asset's value.
         if (pm != null)
         {
             PlayerPrefs.SetFloat(uniquePrefixKey + KeyPMDynamicFriction, contentDict[uniquePrefixKey + KeyPMDynamicFriction].Value);
             PlayerPrefs.SetFloat(uniquePrefixKey + KeyPMStaticFriction, contentDict[uniquePrefixKey + KeyPMStaticFriction].Value);
+            PlayerPrefs.SetFloat(uniquePrefixKey + KeyPMBounciness, contentDict[uniquePrefixKey + KeyPMBounciness].Value);
             PlayerPrefs.SetFloat(uniquePrefixKey + KeyPMFrictionCombine, contentDict[uniquePrefixKey + KeyPMFrictionCombine].Value);
             PlayerPrefs.SetFloat(uniquePrefixKey + KeyPMBounceCombine, contentDict[uniquePrefixKey + KeyPMBounceCombine].Value);
         }
@@ -296,6 +295,12 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
             if (pmStaticFriction >= 0)
             {
                 pm.staticFriction = pmStaticFriction;
+            }
+
+            float pmBounciness = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMBounciness, -1f);
+            if (pmBounciness >= 0)
+            {
+                pm.bounciness = pmBounciness;
             }
 
             float pmFrictionCcombine = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMFrictionCombine, -1f);

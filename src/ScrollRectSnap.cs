@@ -18,9 +18,8 @@ public class ScrollRectSnap : ScrollRect{
 	public int currentIndex;
 
 	protected override void Awake(){
-		// Step between pages in normalized position: 4 pages gives 1/3. With pages set to 1 this
-		// divides by zero.
-		ratePerPage = 1f / (pages-1);
+		// Step between pages in normalized position: 4 pages gives 1/3; a single page stays at 0.
+		ratePerPage = 1f / Mathf.Max(1, pages-1);
 		Debug.Log("Awake : pages = " + pages);
 		Debug.Log ("Awake : ratePerPage = " + ratePerPage);
 	}
@@ -62,9 +61,7 @@ public class ScrollRectSnap : ScrollRect{
 	}
 
 	public override void OnEndDrag(PointerEventData eventData){
-		// The base end-drag is not called; the drag state is cleared through the dragging flag
-		// instead.
-		base.OnDrag (eventData);
+		base.OnEndDrag (eventData);
 		UpdateIndex ();
 		targetPosition = GetSnapPosition();
 		dragging = false;			

@@ -23,6 +23,7 @@ public class StatableMonoBehaviour : MonoBehaviour {
         {
 			LastMode = mode;
             mode = value;
+            ModeTime = 0;
             // This goes through the State setter, which also sets LastState again and clears
             // StateTime.
             State = 0;
@@ -159,6 +160,7 @@ public class StatableMonoBehaviour : MonoBehaviour {
         }
         set
         {
+            LastPhase = phase;
             phase = value;
             // No timer here is advanced by this class; derived classes have to add the elapsed
             // time themselves.

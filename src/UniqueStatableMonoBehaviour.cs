@@ -32,6 +32,9 @@ public class UniqueStatableMonoBehaviour<T> : StatableMonoBehaviour where T : Un
 
     protected virtual void OnDestroy()
     {
-        Instance = null;
+        if (instance == this)
+        {
+            Instance = null;
+        }
     }
 }

@@ -38,7 +38,7 @@ public class BaseClassTests
         holder.StateTime = 1f;
         holder.PhaseTime = 1f;
         holder.State = 5;
-        Assert.Equal((2, 0, 0f, 0f), (holder.LastState, holder.Phase, holder.StateTime, holder.PhaseTime));
+        Assert.Equal((2, 0, 4, 0f, 0f), (holder.LastState, holder.Phase, holder.LastPhase, holder.StateTime, holder.PhaseTime));
         holder.NextState();
         holder.NextPhase();
         Assert.Equal((6, 5, 1), (holder.State, holder.LastState, holder.Phase));
@@ -69,8 +69,12 @@ public class BaseClassTests
     [Fact]
     public void AUniqueInstanceIsTheLastAwakeAndNullOnceDestroyed()
     {
-        new GameObject("first").AddComponent<UniqueHolder>();
+        UniqueHolder first = new GameObject("first").AddComponent<UniqueHolder>();
         UniqueHolder last = new GameObject("last").AddComponent<UniqueHolder>();
+        Assert.Same(last, UniqueHolder.Instance);
+
+        Object.Destroy(first.gameObject);
+        Player.Frame(0.1f);
         Assert.Same(last, UniqueHolder.Instance);
 
         Object.Destroy(last.gameObject);

@@ -5,6 +5,21 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>A page of one body's physics rows, as a game page builds them.</summary>
+public class PhysicsPage : DebugParamPageBase
+{
+    public override void SetParamsFromContents() { SaveRBandPM("Ball.", ref rb, ref pm); }
+    public override void LoadParamsFromSaveData() { LoadRBandPM("Ball.", ref rb, ref pm); }
+    public override string CreateAllLog() { return CreateRBandPMLog(); }
+
+    public void Build(PhysicMaterial material)
+    {
+        pm = material;
+        LoadParamsFromSaveData();
+        CreateRBandPMContent("Ball.");
+    }
+}
+
 public class DebugTests
 {
     public DebugTests()
@@ -197,5 +212,25 @@ public class DebugTests
         Assert.Equal("12.6", Shown(Row(again, "SpeedZMin:")));
         Assert.False(SliderController.UseWaterPro);
         Assert.Equal("false", Shown(Row(again, "UseWaterPro:")));
+    }
+
+    [Fact]
+    public void EveryPhysicsRowIsSavedAndReadBack()
+    {
+        PhysicsPage page = new GameObject("Page").AddComponent<PhysicsPage>();
+        page.Build(new PhysicMaterial());
+        Row(page, "StaticFriction:").OnUpButtonClicked();
+        Row(page, "Bounciness:").OnUpButtonClicked();
+        Row(page, "Bounciness:").OnUpButtonClicked();
+        page.SetParamsFromContents();
+        PlayerPrefs.Save();
+
+        Player.Reset();
+        PhysicMaterial material = new PhysicMaterial();
+        PhysicsPage again = new GameObject("Page").AddComponent<PhysicsPage>();
+        again.Build(material);
+
+        Assert.Equal((0.01f, 0.02f), (material.staticFriction, material.bounciness));
+        Assert.Equal("0.02", Shown(Row(again, "Bounciness:")));
     }
 }

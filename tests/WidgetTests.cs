@@ -47,5 +47,15 @@ public class WidgetTests
         Engine.Frames(30, 0.02f);
         Assert.Equal(3, snap.currentIndex);
         Assert.Equal(1f, snap.normalizedPosition.x, 5);
+
+        GameObject single = Engine.InactiveRoot("Single Page View");
+        ScrollRectSnap onePage = single.AddComponent<ScrollRectSnap>();
+        onePage.pages = 1;
+        single.SetActive(true);
+        onePage.OnBeginDrag(new PointerEventData());
+        onePage.normalizedPosition = new Vector2(0.4f, 0f);
+        onePage.OnEndDrag(new PointerEventData());
+        Engine.Frames(30, 0.02f);
+        Assert.Equal((0, 0f), (onePage.currentIndex, onePage.normalizedPosition.x));
     }
 }

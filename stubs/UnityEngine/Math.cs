@@ -94,6 +94,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         // Halves go to the even neighbour, as in Unity.
