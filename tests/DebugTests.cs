@@ -15,8 +15,7 @@ public class PhysicsPage : DebugParamPageBase
     public void Build(PhysicMaterial material)
     {
         pm = material;
-        LoadParamsFromSaveData();
-        CreateRBandPMContent("Ball.");
+        LoadAndCreateRBandPM("Ball.", string.Empty, string.Empty);
     }
 }
 
