@@ -46,7 +46,6 @@ namespace UnityEngine.UI
         public Vector2 normalizedPosition { get; set; }
 
         public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 }
