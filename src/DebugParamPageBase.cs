@@ -303,16 +303,16 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
                 pm.bounciness = pmBounciness;
             }
 
-            float pmFrictionCcombine = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMFrictionCombine, -1f);
-            if (pmFrictionCcombine >= 0)
+            float pmFrictionCombine = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMFrictionCombine, -1f);
+            if (pmFrictionCombine >= 0)
             {
-                pm.frictionCombine = (PhysicMaterialCombine)pmFrictionCcombine;
+                pm.frictionCombine = (PhysicMaterialCombine)pmFrictionCombine;
             }
 
-            float pmBounceCcombine = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMBounceCombine, -1f);
-            if (pmBounceCcombine >= 0)
+            float pmBounceCombine = PlayerPrefs.GetFloat(uniquePrefixKey + KeyPMBounceCombine, -1f);
+            if (pmBounceCombine >= 0)
             {
-                pm.bounceCombine = (PhysicMaterialCombine)pmBounceCcombine;
+                pm.bounceCombine = (PhysicMaterialCombine)pmBounceCombine;
             }
         }
     }
@@ -329,13 +329,13 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
 
     protected string CreateRBandPMLog()
     {
-        return CreateRigidibodyLog() + CreatePhysicMaterialLog();
+        return CreateRigidbodyLog() + CreatePhysicMaterialLog();
     }
 
     /// <summary>
     /// Unlike CreateOneLog, these read the live rb and pm, and label lines without the page prefix.
     /// </summary>
-    protected string CreateRigidibodyLog()
+    protected string CreateRigidbodyLog()
     {
         string log = string.Empty;
         if(rb == null)

@@ -298,15 +298,15 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     /// <summary>
     /// 音の種類とチャンネルを指定してAudioSouceを返す
     /// </summary>
-    private AudioSource GetAudioSource(SoundType type, int channnel = -1) {
+    private AudioSource GetAudioSource(SoundType type, int channel = -1) {
         // There is one BGM source, so any channel passed here is ignored.
         if (type == SoundType.Bgm) {
             return this.sourceBgm;
         }
 
         // Out-of-range channels, including -1, fall back to the default SE source.
-        if (channnel >= 0 && channnel < MaxSeChannel) {
-            return this.sourceSeArray[channnel];
+        if (channel >= 0 && channel < MaxSeChannel) {
+            return this.sourceSeArray[channel];
         }
 
         return this.sourceSeDefault;

@@ -10,7 +10,7 @@ public class RankingUtility : SingletonMonoBehaviour<RankingUtility>
         Social.localUser.Authenticate(ProcessAuthentication);
     }
 
-    public static void ShowLeaderboaredUI()
+    public static void ShowLeaderboardUI()
     {
         Social.ShowLeaderboardUI();
     }

@@ -5,7 +5,7 @@ public class RankingTests
 {
     public RankingTests() { Engine.Reset(); }
 
-    static string Boards() { return Engine.Log(RankingUtility.ShowLeaderboaredUI); }
+    static string Boards() { return Engine.Log(RankingUtility.ShowLeaderboardUI); }
 
     [Fact]
     public void LoginReportsTheSavedBestsToTheirBoards()
