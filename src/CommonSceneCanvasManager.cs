@@ -58,10 +58,10 @@ public class CommonSceneCanvasManager : SingletonMonoBehaviour<CommonSceneCanvas
         this.area = transform.FindChild("CanvasArea").gameObject;
 
         // fade
-        GameObject gameObject = this.area.transform.FindChild("FadeScene Image").gameObject;
+        GameObject fadeImageObject = this.area.transform.FindChild("FadeScene Image").gameObject;
         // The image is made active but fully transparent, ready for fades.
-        gameObject.SetActive(true);
-        fadeImage = gameObject.GetComponent<Image>();
+        fadeImageObject.SetActive(true);
+        fadeImage = fadeImageObject.GetComponent<Image>();
         this.SetFadeImageAlpha(0f);
 
         // loading

@@ -159,10 +159,10 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     private void SetUpSounds() {
         // 事前に決まっているSE。可読性を上げるため、enumのstring変換を使用しています
         for (int i = (int)SeNames.ok; i < (int)SeNames.MAX; ++i) {
-            string directoryName = ((SeNames)i).ToString();
+            string key = ((SeNames)i).ToString();
             // For example, coin loads "Sounds/se_coin" under the key "coin".
-            string fileName = "se_" + directoryName;
-            this.LoadSe(directoryName, fileName);
+            string fileName = "se_" + key;
+            this.LoadSe(key, fileName);
         }
     }
 

@@ -26,10 +26,10 @@ public class SceneFade : StatableMonoBehaviour
 
 
 	/* replace scene to specified scene
-	 * name : scene name
+	 * levelName : scene name
 	 * duration : end to end time
 	 */
-	public static bool LoadLevel(string level, float duration = SceneFade.DefaultFadeDuration)
+	public static bool LoadLevel(string levelName, float duration = SceneFade.DefaultFadeDuration)
 	{
         // A request made while a fade is running is refused and false is returned; nothing is
         // queued.
@@ -43,7 +43,7 @@ public class SceneFade : StatableMonoBehaviour
         
 		instance.Mode = (int)Modes.ReplaceScene;
         instance.SetAlphaSpeedFromDuration(duration);
-		instance.levelName = level;
+		instance.levelName = levelName;
         return true;
 	}
 

@@ -77,17 +77,16 @@ public class TouchSpeedMeter : MonoBehaviour
 	
     void Awake()
     {
-		float dpi = 0;
+		float heightInches = 0;
 		if (Screen.dpi > 1f) {
-		    // Despite its name this is the screen height in inches, for example 1920 px at 480 dpi
-		    // gives 4.
-		    dpi = Screen.height/Screen.dpi;
+		    // The screen height in inches, for example 1920 px at 480 dpi gives 4.
+		    heightInches = Screen.height/Screen.dpi;
 		} else {
-		    dpi = 0;
+		    heightInches = 0;
 		}
 		// Scaled against a 4.092 inch height and capped at 2; below 1, including unknown dpi, no
 		// correction is made.
-		androidRate = dpi/4.092f;
+		androidRate = heightInches/4.092f;
 		androidRate = Mathf.Min(androidRate,2);
 	}
 
@@ -129,7 +128,7 @@ public class TouchSpeedMeter : MonoBehaviour
         TouchRecordData prev = null;
         Vector2 totalSpeed = Vector2.zero;
         Vector2 totalVelocity = Vector2.zero;
-        float startTime = 0;
+        float totalTime = 0;
 
         foreach (var rec in records)
         {
@@ -146,14 +145,14 @@ public class TouchSpeedMeter : MonoBehaviour
                 }
                 // Time is summed for every pair, touching or not, so idle frames lower the
                 // average.
-                startTime += rec.deltaTime;
+                totalTime += rec.deltaTime;
             }
             prev = rec;
         }
 
         // One record, or frames with zero delta time, would divide by zero, so the averages are
         // set to zero.
-        if (startTime <= 0)
+        if (totalTime <= 0)
         {
             // 0除算になるようであれば記録を破棄
             averageSpeed = Vector2.zero;
@@ -161,8 +160,8 @@ public class TouchSpeedMeter : MonoBehaviour
         }
         else
         {
-            averageSpeed = totalSpeed / startTime;
-            averageVelocity = totalVelocity / startTime;
+            averageSpeed = totalSpeed / totalTime;
+            averageVelocity = totalVelocity / totalTime;
         }
     }
 }
