@@ -98,7 +98,7 @@ public class AdfurikunUtility : MonoBehaviour
     		AndroidJavaObject activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             
             // The SDK gets the current activity with every pause and resume change.
-            cls_AdfurikunController.CallStatic("onPause", activity, pause ? true : false);
+            cls_AdfurikunController.CallStatic("onPause", activity, pause);
         }
         else if(Application.platform == RuntimePlatform.IPhonePlayer) {
         }

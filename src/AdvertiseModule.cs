@@ -56,8 +56,7 @@ public class AdvertiseModule : SingletonMonoBehaviour<AdvertiseModule>
         }catch(AndroidJavaException e)
         {
             //error message
-            var message = e.Message;
-            Debug.LogError (message);
+            Debug.LogError (e.Message);
         }
     }
 

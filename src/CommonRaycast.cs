@@ -26,8 +26,7 @@ public class CommonRaycast {
                                         new Vector3(0f, floorHeight, 0f));
         // The ray is cut to a segment 10000 units long from its origin, so a floor farther away
         // than that counts as a miss.
-        bool status = this.IntersectSegmentPlane(ray.origin, ray.GetPoint(10000f), plane);
-        return status;
+        return this.IntersectSegmentPlane(ray.origin, ray.GetPoint(10000f), plane);
     }
 
     /// <summary>
@@ -41,8 +40,7 @@ public class CommonRaycast {
         Plane plane = this.ComputePlane(new Vector3(0f, 1f, wallZ),
                                         new Vector3(1f, 0f, wallZ),
                                         new Vector3(0f, 0f, wallZ));
-        bool status = this.IntersectSegmentPlane(ray.origin, ray.GetPoint(10000f), plane);
-        return status;
+        return this.IntersectSegmentPlane(ray.origin, ray.GetPoint(10000f), plane);
     }
 
     /// <summary>

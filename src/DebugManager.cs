@@ -87,8 +87,7 @@ public class DebugManager : SingletonMonoBehaviour<DebugManager>
     }
 
 	public void OnDebugMaxSpeedButtonClicked(){
-        bool result = !PlayerController.DebugSpeedMax;
-        PlayerController.DebugSpeedMax = result;
+        PlayerController.DebugSpeedMax = !PlayerController.DebugSpeedMax;
 		UpdateDebugSpeedMaxButton();
 		// The game scene is reloaded so the new speed setting takes effect, using a short 0.1 s
 		// fade.

@@ -65,7 +65,7 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
     {
         NextLine();
 
-        GameObject prefabRes = GameObject.Instantiate(textPrefab) as GameObject;
+        GameObject prefabRes = GameObject.Instantiate(textPrefab);
         prefabRes.transform.SetParent(transform, false);
 
         Vector3 pos = prefabRes.transform.localPosition;
@@ -86,7 +86,7 @@ public abstract class DebugParamPageBase : StatableMonoBehaviour
     {
         NextLine();
 
-        GameObject prefabRes = GameObject.Instantiate(contentPrefab) as GameObject;
+        GameObject prefabRes = GameObject.Instantiate(contentPrefab);
         DebugParamContent dpc = prefabRes.GetComponent<DebugParamContent>();
 
         // 作成したパーツをリストに保持

@@ -69,7 +69,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
         // These flags are stored as plain ints, not encrypted, so any non-zero value counts as
         // set.
         int value = PlayerPrefs.GetInt(AppConfig.HowToSceneShownKey, 0);
-        return value != 0 ? true : false;
+        return value != 0;
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
     public static bool IsFirstGamePlayed()
     {
         int value = PlayerPrefs.GetInt(AppConfig.FirstGamePlayedKey, 0);
-        return value != 0 ? true : false;
+        return value != 0;
     }
 
     public static void SetFirstGamePlayed()
