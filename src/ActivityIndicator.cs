@@ -11,7 +11,7 @@ public class ActivityIndicator : SingletonMonoBehaviour<ActivityIndicator>
 		base.Awake();
 		
 		// The style is set once in Awake, before any Show.
-		UnityEngine.Handheld.SetActivityIndicatorStyle(_androidStyle);
+		Handheld.SetActivityIndicatorStyle(_androidStyle);
 	}
 
     public void Show()

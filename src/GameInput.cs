@@ -63,7 +63,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput>  {
 
     public static bool IsInScreen() {
         // Only x is checked because the black bands sit at the left and right edges.
-        float x = SingletonMonoBehaviour<GameInput>.Instance.touchedPosition.x;
+        float x = Instance.touchedPosition.x;
         if(x < blackBandSize) { return false; }
         else if(x > Screen.width - blackBandSize) { return false; }
         return true;
@@ -76,24 +76,24 @@ public class GameInput : SingletonMonoBehaviour<GameInput>  {
     public static int TouchCount {
         // Every static accessor reads the single Instance. Only Update writes count, phase and
         // position.
-        get { return SingletonMonoBehaviour<GameInput>.Instance.touchCount; }
-        private set { SingletonMonoBehaviour<GameInput>.Instance.touchCount = value; }
+        get { return Instance.touchCount; }
+        private set { Instance.touchCount = value; }
     }
     public static GameTouchPhase Phase {
-        get { return SingletonMonoBehaviour<GameInput>.Instance.phase; }
-        private set { SingletonMonoBehaviour<GameInput>.Instance.phase = value; }
+        get { return Instance.phase; }
+        private set { Instance.phase = value; }
     }
     public static Vector2 TouchedPosition {
-        get { return SingletonMonoBehaviour<GameInput>.Instance.touchedPosition; }
-        private set { SingletonMonoBehaviour<GameInput>.Instance.touchedPosition = value; }
+        get { return Instance.touchedPosition; }
+        private set { Instance.touchedPosition = value; }
     }
     public static Vector2 BeganPosition {
-        get { return SingletonMonoBehaviour<GameInput>.Instance.beganPosition; }
-        set { SingletonMonoBehaviour<GameInput>.Instance.beganPosition = value; }
+        get { return Instance.beganPosition; }
+        set { Instance.beganPosition = value; }
     }
     public static Vector2 EndPosition {
-        get { return SingletonMonoBehaviour<GameInput>.Instance.endPosition; }
-        set { SingletonMonoBehaviour<GameInput>.Instance.endPosition = value; }
+        get { return Instance.endPosition; }
+        set { Instance.endPosition = value; }
     }
     /// <summary>
     /// Scales screen pixels to the fixed layout width. Example: Screen.width 1080 and
@@ -139,8 +139,7 @@ public class GameInput : SingletonMonoBehaviour<GameInput>  {
     /// </summary>
     public static float TouchDistance() {
         float distance = 0f;
-        GameInput i = SingletonMonoBehaviour<GameInput>.Instance;
-        switch(i.phase) {
+        switch(Instance.phase) {
             case GameTouchPhase.None:
                 distance = 0f;
                 break;

@@ -170,12 +170,12 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     /// 引数が効果音の名前。引数呼び出しよりも直感的に実装しやすい
     /// </summary>
     /// <returns>鳴らしたら<see cref="true"/>、失敗したら<see cref="false"/></returns>
-    public static bool SeOk() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.ok); }
-    public static bool SeResult() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.result); }
-    public static bool SeCoin() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.coin); }
-    public static bool SeCombo() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.combo); }
-    public static bool SeJump() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.jump); }
-    public static bool SeSplash() { return SingletonMonoBehaviour<GameSound>.Instance.PlaySe(SeNames.splash); }
+    public static bool SeOk() { return Instance.PlaySe(SeNames.ok); }
+    public static bool SeResult() { return Instance.PlaySe(SeNames.result); }
+    public static bool SeCoin() { return Instance.PlaySe(SeNames.coin); }
+    public static bool SeCombo() { return Instance.PlaySe(SeNames.combo); }
+    public static bool SeJump() { return Instance.PlaySe(SeNames.jump); }
+    public static bool SeSplash() { return Instance.PlaySe(SeNames.splash); }
 
     /// <summary>
     /// 鳴らす効果音を読み込み直す
@@ -288,12 +288,12 @@ public class GameSound : SingletonMonoBehaviour<GameSound> {
     /// <summary>
     /// BGMを止める
     /// </summary>
-    public static void StopBgm() { SingletonMonoBehaviour<GameSound>.Instance.GetAudioSource(SoundType.Bgm).Stop(); }
+    public static void StopBgm() { Instance.GetAudioSource(SoundType.Bgm).Stop(); }
     
     /// <summary>
     /// BGMが流れているか調べる
     /// </summary>
-	public static bool IsBgmPlaying() { return SingletonMonoBehaviour<GameSound>.Instance.GetAudioSource(SoundType.Bgm).isPlaying; }
+	public static bool IsBgmPlaying() { return Instance.GetAudioSource(SoundType.Bgm).isPlaying; }
 
     /// <summary>
     /// 音の種類とチャンネルを指定してAudioSouceを返す
